@@ -1,5 +1,5 @@
-using WELVANO.ICSharpCode.SharpZipLib.Core;
-using WELVANO.ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
 using System;
 using System.IO;
 using System.Collections.Generic;

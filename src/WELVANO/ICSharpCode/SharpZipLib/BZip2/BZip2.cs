@@ -1,6 +1,7 @@
 using System;
 using System.IO;
-using WELVANO.ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.BZip2;
 
 namespace WELVANO.ICSharpCode.SharpZipLib.BZip2
 {
