@@ -36,7 +36,8 @@ namespace WELVANO{
 
         public static void DoTakeImage(string path)
         {
-            takeImage(path, Imagecall);
+            screenshotCallback = Imagecall;
+            takeImage(path, screenshotCallback);
         }
 
         public static double DoGetBattery()
