@@ -17,6 +17,10 @@ public class UtilsTests : DataFolder
             foreach (string name in names)
             {
                 zip.PutNextEntry(new ZipEntry(name));
+                if (name.EndsWith("/"))
+                {
+                    continue;
+                }
                 byte[] content = Encoding.UTF8.GetBytes("content of " + name);
                 zip.Write(content, 0, content.Length);
             }
@@ -25,9 +29,9 @@ public class UtilsTests : DataFolder
     }
 
     [Fact]
-    public void UnzipExtractsIntoScriptDataPathAndSkipsEntriesLeavingIt()
+    public void UnzipExtractsIntoScriptDataPathWithDirectoryEntriesAndSkipsEntriesLeavingIt()
     {
-        WELVANOUtils.Unzip(Zip("lua/main.lua", "../escaped.lua"));
+        WELVANOUtils.Unzip(Zip("lua/", "lua/main.lua", "../escaped.lua"));
         Assert.Equal("content of lua/main.lua", File.ReadAllText(WELVANOConfig.ScriptDataPath + "/lua/main.lua"));
         Assert.False(File.Exists(WELVANOConfig.RootPath + "/escaped.lua"));
     }

@@ -29,9 +29,15 @@ namespace WELVANO
                         Directory.CreateDirectory(directory);
                     }
 
-                    Stream zipStream = zipFile.GetInputStream(zipEntry);
+                    // A directory entry ("lua/") only needs its folder, made above.
+                    if (zipEntry.IsDirectory)
+                    {
+                        continue;
+                    }
+
                     byte[] transferBuffer = new byte[4096];
 
+                    using (Stream zipStream = zipFile.GetInputStream(zipEntry))
                     using (FileStream outputStream = File.Create(filePath))
                     {
                         StreamUtils.Copy(zipStream, outputStream, transferBuffer);
