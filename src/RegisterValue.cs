@@ -93,9 +93,11 @@ public class RegisterValue
     public object[] GetValue()
     {
         // Returns null once an instance target is gone, so callers must handle null.
+        // The target is read once, so it cannot be collected between the check and its use.
+        object target = fieldInfo.IsStatic ? null : instance.Target;
         if (!fieldInfo.IsStatic)
         {
-            if (instance.Target == null || !instance.IsAlive)
+            if (target == null)
             {
                 return null;
             }
@@ -104,10 +106,10 @@ public class RegisterValue
         // A Vector3 comes back as three boxed floats, and every other type as a one-element array.
         if (fieldInfo.FieldType == typeof(Vector3))
         {
-            Vector3 temp = (Vector3)fieldInfo.GetValue(fieldInfo.IsStatic ? null : instance.Target);
+            Vector3 temp = (Vector3)fieldInfo.GetValue(target);
             return new object[]{ temp.x, temp.y, temp.z };
         }
 
-        return new object[] { fieldInfo.GetValue(fieldInfo.IsStatic ? null : instance.Target) };
+        return new object[] { fieldInfo.GetValue(target) };
     }
 }

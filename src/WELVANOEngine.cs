@@ -40,9 +40,9 @@ public class WELVANOEngine
                     // to the list being enumerated.
                     Register(params2.classType, params2.fieldName, params2.updateInterval);
                 }
-                else if (!params2.IsStatic && params2.classObj.IsAlive)
+                else if (!params2.IsStatic && params2.classObj.Target is object target)
                 {
-                    Register(params2.classObj.Target, params2.instanceName, params2.fieldName, params2.updateInterval);
+                    Register(target, params2.instanceName, params2.fieldName, params2.updateInterval);
                 }
             }
             // Cleared after replay; entries whose object was collected are discarded, not kept for
