@@ -32,17 +32,17 @@ public class WELVANOEngine
         // Setting null only detaches: the queue is kept and later Register calls add to it again.
         if (savedParams.Count > 0 && null != api)
         {
-            foreach (SavedParams params2 in savedParams)
+            foreach (SavedParams savedParam in savedParams)
             {
-                if (params2.IsStatic)
+                if (savedParam.IsStatic)
                 {
                     // _instance is already set, so Register forwards to the API and never appends
                     // to the list being enumerated.
-                    Register(params2.classType, params2.fieldName, params2.updateInterval);
+                    Register(savedParam.classType, savedParam.fieldName, savedParam.updateInterval);
                 }
-                else if (!params2.IsStatic && params2.classObj.Target is object target)
+                else if (!savedParam.IsStatic && savedParam.classObj.Target is object target)
                 {
-                    Register(target, params2.instanceName, params2.fieldName, params2.updateInterval);
+                    Register(target, savedParam.instanceName, savedParam.fieldName, savedParam.updateInterval);
                 }
             }
             // Cleared after replay; entries whose object was collected are discarded, not kept for
