@@ -24,15 +24,13 @@ namespace WELVANO
         /// </summary>
         public static GUILayoutOption[] GetSuitableOption(float x, float y)
         {
-            GUILayoutOption[] opArr = new GUILayoutOption[]
+            return new GUILayoutOption[]
             {
             GUILayout.Width((int)(WELVANOConfig.groupWidth * x)),
             GUILayout.Height((int)(WELVANOConfig.groupHeight * y)),
             GUILayout.ExpandWidth(true),
             GUILayout.ExpandHeight(true)
             };
-
-            return opArr;
         }
 
         public static string DllServerIp = "0.0.0.0";
