@@ -106,8 +106,8 @@ public class RegisterValue
         // A Vector3 comes back as three boxed floats, and every other type as a one-element array.
         if (fieldInfo.FieldType == typeof(Vector3))
         {
-            Vector3 temp = (Vector3)fieldInfo.GetValue(target);
-            return new object[]{ temp.x, temp.y, temp.z };
+            Vector3 vector = (Vector3)fieldInfo.GetValue(target);
+            return new object[]{ vector.x, vector.y, vector.z };
         }
 
         return new object[] { fieldInfo.GetValue(target) };
